@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class ObjGrowLerp : MonoBehaviour {
+
+	public GameObject ObjToGrow;
+	public float MinSize;
+	private bool GrowUp = true;
+	public float MaxSize = 60f;
+	public float Speed = 5f;
+	void Start () {
+
+        // Any object set in the inspector is replaced here, so this always acts on its own game
+        // object.
+        ObjToGrow = transform.gameObject;
+	}
+	
+
+	void Update ()
+	{
+        // Eases toward the target by 2 * deltaTime of the remaining gap each frame, so the
+        // approach slows as it nears.
+        ObjToGrow.transform.rotation = Quaternion.Lerp(transform.rotation, new Quaternion(60, ObjToGrow.transform.rotation.y, ObjToGrow.transform.rotation.z, ObjToGrow.transform.rotation.w), 2 * Time.deltaTime);
+		if (GrowUp) {
+
+            if (ObjToGrow.transform.rotation.x > MaxSize) {
+				GrowUp = false;
+			}
+		}
+		
+		if (!GrowUp) {
+            if (ObjToGrow.transform.rotation.x < MinSize) {
+				GrowUp = true;
+			}
+		}
+	}
+}
