@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the scenes through the example's Host, as the example itself does.
-public class GameTests
+public class GameTests : IDisposable
 {
     readonly Host host = new Host();
     readonly StringWriter log = new StringWriter();
@@ -23,6 +23,11 @@ public class GameTests
         Time.timeScale = 1;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         Console.SetOut(log);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(Application.persistentDataPath, true);
     }
 
     T Script<T>(string name) where T : Component
