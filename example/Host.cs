@@ -18,6 +18,12 @@ public class Host
         return objects.Find(o => o.name == name);
     }
 
+    // The names of the cameras that are on.
+    public List<string> ActiveCameras()
+    {
+        return objects.FindAll(o => o.name.StartsWith("Camera") && o.activeSelf).ConvertAll(o => o.name);
+    }
+
     // Builds the scene anew, then Awake and Start on every behaviour; GlobalScript's statics stay.
     public void Load(string scene)
     {

@@ -56,8 +56,7 @@ public static class Program
         var ball = host.Find("ball");
         if (ball != null)
         {
-            var cameras = host.objects.FindAll(o => o.name.StartsWith("Camera") && o.activeSelf).ConvertAll(o => o.name);
-            status += ", camera " + string.Join(" ", cameras) + ", ball at " + ball.transform.position;
+            status += ", camera " + string.Join(" ", host.ActiveCameras()) + ", ball at " + ball.transform.position;
         }
         Console.WriteLine(status);
         foreach (var d in GUI.drawn)

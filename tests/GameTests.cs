@@ -220,7 +220,7 @@ public class GameTests : IDisposable
         Quaternion rotation = host.Find("ball").transform.rotation;
         Tap(42, 120);
         Assert.True(GlobalScript.G_SlowMotion);
-        Assert.Equal(new[] { "Camera3" }, host.objects.FindAll(o => o.name.StartsWith("Camera") && o.activeSelf).ConvertAll(o => o.name));
+        Assert.Equal(new[] { "Camera3" }, host.ActiveCameras());
         var ball = host.Find("ball");
         Assert.Equal(rotation.y, ball.transform.rotation.y, 5);
         Assert.Equal(velocity.ToString(), ball.rigidbody.velocity.ToString());
