@@ -19,16 +19,16 @@ public class ObjGrowLerp : MonoBehaviour {
 	{
         // Eases toward the target by 2 * deltaTime of the remaining gap each frame, so the
         // approach slows as it nears.
-        ObjToGrow.transform.rotation = Quaternion.Lerp(transform.rotation, new Quaternion(60, ObjToGrow.transform.rotation.y, ObjToGrow.transform.rotation.z, ObjToGrow.transform.rotation.w), 2 * Time.deltaTime);
+        ObjToGrow.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(60, ObjToGrow.transform.eulerAngles.y, ObjToGrow.transform.eulerAngles.z), 2 * Time.deltaTime);
 		if (GrowUp) {
 
-            if (ObjToGrow.transform.rotation.x > MaxSize) {
+            if (ObjToGrow.transform.eulerAngles.x > MaxSize) {
 				GrowUp = false;
 			}
 		}
 		
 		if (!GrowUp) {
-            if (ObjToGrow.transform.rotation.x < MinSize) {
+            if (ObjToGrow.transform.eulerAngles.x < MinSize) {
 				GrowUp = true;
 			}
 		}

@@ -96,6 +96,24 @@ namespace UnityEngine
         public Quaternion rotation { get { return stored; } set { stored = Quaternion.Normalize(value); } }
         public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
 
+        // Degrees in 0..360, for a rotation made as Quaternion.Euler makes it.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Quaternion q = rotation;
+                float x = MathF.Asin(Math.Clamp(2 * (q.w * q.x - q.y * q.z), -1f, 1f));
+                float y = MathF.Atan2(2 * (q.w * q.y + q.x * q.z), 1 - 2 * (q.x * q.x + q.y * q.y));
+                float z = MathF.Atan2(2 * (q.w * q.z + q.x * q.y), 1 - 2 * (q.x * q.x + q.z * q.z));
+                return new Vector3(Degrees(x), Degrees(y), Degrees(z));
+            }
+        }
+
+        static float Degrees(float radians)
+        {
+            return (radians * 180 / MathF.PI + 360) % 360;
+        }
+
         public void Rotate(Vector3 axis, float angle)
         {
             rotation = rotation * Quaternion.AngleAxis(angle, axis);
@@ -163,6 +181,12 @@ namespace UnityEngine
             float length = MathF.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
             float half = angle * MathF.PI / 360, s = MathF.Sin(half) / length;
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, MathF.Cos(half));
+        }
+
+        // Turns z degrees about z, then x about x, then y about y.
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            return AngleAxis(y, new Vector3(0, 1, 0)) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, new Vector3(0, 0, 1));
         }
 
         // Takes the shorter way round, then normalizes.

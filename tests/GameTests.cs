@@ -70,7 +70,7 @@ public class GameTests : IDisposable
         host.Load("Menu");
         host.Frame();
         Assert.Equal(-MathF.Sin(15 * 0.02f / 2 * MathF.PI / 180), host.Find("MenuBall").transform.rotation.x, 6);
-        Assert.Equal(2.4f / MathF.Sqrt(2.4f * 2.4f + 1), host.Find("Title").transform.rotation.x, 4);
+        Assert.Equal(0.02f / MathF.Sqrt(0.02f * 0.02f + MathF.Pow(0.96f + 0.04f * MathF.Cos(MathF.PI / 6), 2)), host.Find("Title").transform.rotation.x, 5);
         Assert.Contains(GUI.drawn, d => d.kind == "Box" && d.rect.Equals(new Rect(0, 0, Screen.width, Screen.height)));
     }
 
