@@ -59,7 +59,7 @@ public class DataSource : MonoBehaviour
         xmldata.XmlResolver = null;
         xmldata.LoadXml(Configdata);
 
-        foreach (XmlElement avarde in xmldata.SelectNodes("//config"))
+        foreach (XmlElement Config in xmldata.SelectNodes("//config"))
         {
 
             // Searches the whole document, once per config element found.
