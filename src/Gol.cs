@@ -8,7 +8,7 @@ public class Gol : MonoBehaviour {
 	public AudioClip GolVoice;
 	public AudioClip GolGrowd;
 	public bool VarGol;
-	private bool GoolAdded;
+	private bool GolAdded;
 	// Use this for initialization
 	void Start () {
 		admob.ShowBanner();
@@ -27,12 +27,12 @@ public class Gol : MonoBehaviour {
             Debug.Log ("GOOOOOOOOOOOOL");
 			// Replays and repeat entries of the same ball do not count; the flag resets when the
 			// scene reloads.
-			if ((GlobalScript.G_SlowMotion == false) && (GoolAdded == false))
+			if ((GlobalScript.G_SlowMotion == false) && (GolAdded == false))
             {
 				Debug.Log ("Ball End Position" + other.transform.position);
 				GlobalScript.G_Gol++;
 				StoreGolinDataSource();
-				GoolAdded = true;
+				GolAdded = true;
 				ShowInStitial();
 			}
 			
