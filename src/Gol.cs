@@ -33,7 +33,7 @@ public class Gol : MonoBehaviour {
 				GlobalScript.G_Gol++;
 				StoreGolinDataSource();
 				GolAdded = true;
-				ShowInStitial();
+				ShowInterstitial();
 			}
 			
 			// Set even during a replay, so the goal sounds play there too.
@@ -43,7 +43,7 @@ public class Gol : MonoBehaviour {
 		}
 	}
 
-    private void ShowInStitial()
+    private void ShowInterstitial()
     {
 		// The banner is hidden once the interstitial is requested.
 		admob.ShowInterstitial();

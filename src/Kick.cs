@@ -384,12 +384,12 @@ public class Kick : MonoBehaviour {
 		// With more than two shots, an interstitial shows on every later restart.
 		if (GlobalScript.G_Shoots > 2) {
             Debug.Log("Calling Show interstitial");
-			ShowInStitial();
+			ShowInterstitial();
 		}
 	}
 
 
-    private void ShowInStitial()
+    private void ShowInterstitial()
     {
         Debug.Log("Show interstitial");
 		admob.ShowInterstitial();
